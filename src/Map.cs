@@ -68,8 +68,8 @@ namespace OpenStreetMap
             _mapAddress = mapAddress;
             // Fallback centre and zoom, replaced on load by the saved settings file when it
             // exists.
-            _initLatitude = 84.9744;
-            _initLongitude = 56.4977;
+            _initLatitude = 56.4977;
+            _initLongitude = 84.9744;
             _initZoom = 14;
             _settingsFolder = Path.Combine(HDD.AppFolder, "Console\\MapSettings");
             if (!IsCefInitialized)
