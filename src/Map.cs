@@ -286,10 +286,9 @@ namespace OpenStreetMap
                 if (_zones.ContainsKey(zonesId))
                 {
                     var number = 0;
-                    foreach (var zoneInfo in _zones[zonesId])
+                    // Cached shapes beyond the string's parts are not edited.
+                    foreach (var zoneInfo in _zones[zonesId].Take(shapes.Length))
                     {
-                        // Indexes shapes by cached position, so the string must have at least as
-                        // many parts as cached shapes or this throws.
                         var list = ConvertShapeToLocationList(shapes[number]);
                         pointList.AddRange(list);
                         var jsonCoords = ConvertToJson(list);
@@ -355,7 +354,12 @@ namespace OpenStreetMap
             if (!File.Exists(filePath))
                 return null;
 
-            var bitmap = filePath.ToLower().EndsWith(".ico") ? new Icon(filePath).ToBitmap() : (Bitmap)Bitmap.FromFile(filePath);
+            Bitmap bitmap;
+            if (filePath.ToLower().EndsWith(".ico"))
+                using (var icon = new Icon(filePath))
+                    bitmap = icon.ToBitmap();
+            else
+                bitmap = (Bitmap)Bitmap.FromFile(filePath);
             // The requested size is overwritten by the file's own size, so the resize branch below
             // is not taken.
             imageWidth = bitmap.Width;
@@ -416,9 +420,9 @@ namespace OpenStreetMap
             for (var i = 0; i < coordsList.Count; i++)
             {
                 json.Append("{");
-                // Values are written as JSON strings using the current culture's number format.
-                json.Append($"\"lat\": \"{coordsList[i].Latitude}\", ");
-                json.Append($"\"lng\": \"{coordsList[i].Longitude}\" ");
+                // Values are written as JSON strings with a decimal point, whatever the culture.
+                json.Append($"\"lat\": \"{coordsList[i].Latitude.ToString(CultureInfo.InvariantCulture)}\", ");
+                json.Append($"\"lng\": \"{coordsList[i].Longitude.ToString(CultureInfo.InvariantCulture)}\" ");
                 json.Append("},");
             }
             // Drops the trailing comma after the last object.

@@ -36,10 +36,9 @@ function GetMapParameters() {
     send("saveMapParameters", center.lat, center.lng, map.getZoom());
 }
 
-/** Coordinates as Map.ConvertToJson writes them; the numbers may have a decimal comma. */
+/** Coordinates as Map.ConvertToJson writes them, the numbers as strings. */
 function toLatLngs(coords) {
-    var number = value => parseFloat(String(value).replace(",", "."));
-    return coords ? JSON.parse(coords).map(p => [number(p.lat), number(p.lng)]) : [];
+    return coords ? JSON.parse(coords).map(p => [parseFloat(p.lat), parseFloat(p.lng)]) : [];
 }
 
 /** Text of shapes as Map.ConvertShapeToLocationList reads it, the shapes joined by '|'. */

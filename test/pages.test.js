@@ -9,8 +9,8 @@ const output = path.join(__dirname, "..", "src", "bin", "Debug", "net48");
 const png = Buffer.from("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==", "base64");
 const icon = "data:image/png;base64," + png.toString("base64");
 const tiles = "http://tiles.test/{z}/{x}/{y}.png";
-// As Map.ConvertToJson writes them in a culture with a decimal comma.
-const triangle = '[{"lat": "56,49", "lng": "84,97" },{"lat": "56,5", "lng": "84,99" },{"lat": "56,48", "lng": "85" }]';
+// As Map.ConvertToJson writes them.
+const triangle = '[{"lat": "56.49", "lng": "84.97" },{"lat": "56.5", "lng": "84.99" },{"lat": "56.48", "lng": "85" }]';
 const shapes = ".leaflet-overlay-pane path";
 let browser;
 
@@ -104,7 +104,7 @@ test("markers, image points and the track are shown, replaced by id and removed"
     assert.strictEqual(await page.locator(".leaflet-marker-icon, " + shapes).count(), 0);
 });
 
-test("zones read decimal commas, are replaced by id, re-coloured with empty coords and cleared", async () => {
+test("zones are replaced by id, re-coloured with empty coords and cleared", async () => {
     const page = await startOsm();
     await call(page, "ShowZone", "7 (0)", triangle, "red");
     await call(page, "ShowZone", "7 (0)", triangle, "red");
@@ -145,7 +145,7 @@ test("creating a zone: clicks add points, a double-click closes the shape and sa
 test("editing a zone: a dragged handle moves its point, EndEditZone returns the shapes and keeps them", async () => {
     const page = await startOsm();
     await call(page, "BeginEditZone", "7 (0)", triangle, "red");
-    await call(page, "BeginEditZone", "7 (1)", '[{"lat": "56,47", "lng": "84,95" },{"lat": "56,46", "lng": "84,96" }]', "red");
+    await call(page, "BeginEditZone", "7 (1)", '[{"lat": "56.47", "lng": "84.95" },{"lat": "56.46", "lng": "84.96" }]', "red");
     const handle = (await page.locator(".leaflet-marker-icon").first().boundingBox());
     const [x, y] = [handle.x + handle.width / 2, handle.y + handle.height - 2];
     await page.mouse.move(x, y);
