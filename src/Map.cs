@@ -40,7 +40,7 @@ namespace OpenStreetMap
         public bool IsMapLoaded { get; private set; }
 
         private ChromiumWebBrowser _chromiumWebBrowser;
-        private HtmlBindedObject _comExtend;
+        private HtmlBindedObject _htmlBindedObject;
         private string _mapAddress;
         private string _settingsFolder;
         private double _initLatitude;
@@ -79,13 +79,13 @@ namespace OpenStreetMap
                 settings.UserAgent = "PoC Platform";
                 Cef.Initialize(settings);
             }
-            _comExtend = new HtmlBindedObject(this);
+            _htmlBindedObject = new HtmlBindedObject(this);
             _chromiumWebBrowser = new ChromiumWebBrowser();
             _chromiumWebBrowser.IsBrowserInitializedChanged += WebBrowser_IsBrowserInitializedChanged;
             _chromiumWebBrowser.LoadingStateChanged += WebBrowser_LoadingStateChanged;
             // Registered before the browser loads a page so the script can reach "provider" from
             // the start.
-            _chromiumWebBrowser.JavascriptObjectRepository.Register("provider", _comExtend, true);
+            _chromiumWebBrowser.JavascriptObjectRepository.Register("provider", _htmlBindedObject, true);
             // Empty means no zone is being edited; ShowZone compares against it.
             _editingZonesId = string.Empty;
             var bind = _chromiumWebBrowser.JavascriptObjectRepository.IsBound("provider");
