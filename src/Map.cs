@@ -176,8 +176,6 @@ namespace OpenStreetMap
             if (zonesId == _editingZonesId)
                 return;
 
-            string zoneId;
-
             // Empty coordinates re-show the cached shapes by name with empty coords instead of new
             // geometry.
             if (string.IsNullOrWhiteSpace(zonesCoords))
@@ -218,7 +216,7 @@ namespace OpenStreetMap
                 {
                     var list = ConvertShapeToLocationList(shape);
                     var jsonCoords = ConvertToJson(list);
-                    zoneId = string.Format("{0} ({1})", zonesId, number);
+                    var zoneId = string.Format("{0} ({1})", zonesId, number);
                     // Existing entries keep their old Coords; only missing indexes are added.
                     if (!zones.Any(z => z.ZoneId == zoneId))
                         zones.Add(new ZoneInfo(zoneId) { Coords = jsonCoords});
